@@ -1,0 +1,55 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The effect instance is created once in Awake and kept. Enable and disable only toggle the image
+/// and the camera.
+/// </summary>
+[RequireComponent(typeof(RawImage))]
+public class CrazyEffect : MonoBehaviour
+{
+    private GameObject effectGO;
+    public Camera rtCamera;
+    public GameObject effectPrefab;
+
+    RenderTexture renderTexture;
+    RawImage rawImage;
+    void Awake()
+    {
+        rawImage = gameObject.GetComponent<RawImage>();
+        if (rawImage == null)
+        {
+            rawImage = gameObject.AddComponent<RawImage>();
+        }
+        // Texture size comes from sizeDelta once, truncated to whole pixels. Later layout changes
+        // do not resize it.
+        renderTexture = new RenderTexture((int)this.rectTransform.sizeDelta.x, (int)this.rectTransform.sizeDelta.y, 24);
+        renderTexture.antiAliasing = 4;
+        rtCamera.targetTexture = renderTexture;
+        rawImage.texture = renderTexture;
+        effectGO = Instantiate(effectPrefab);
+        effectGO.transform.SetParent(rtCamera.gameObject.transform,false);
+    }
+    public RectTransform rectTransform
+    {
+        get
+        {
+            return this.transform as RectTransform;
+        }
+    }
+    void OnEnable()
+    {
+        rawImage.enabled = true;
+        rtCamera.gameObject.SetActive(true);
+    }
+    void OnDisable()
+    {
+        Debug.LogFormat("ondisable!");
+        rawImage.enabled = false;
+        // A destroyed Unity object tests false, so this guards teardown order.
+        if (rtCamera)
+        {
+            rtCamera.gameObject.SetActive(false);
+        }
+    }
+}
