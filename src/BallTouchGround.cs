@@ -20,21 +20,21 @@ public class BallTouchGround : BallTouchObstacle {
 		if(paused) {
 			return;
 		}
-		// In NormalMode a 90 s timer starts on the first playing frame. Until then the shown time
+		// In TimeMode a 90 s timer starts on the first playing frame. Until then the shown time
 		// stays pinned at 90.
 		if(mainUI.GetComponent<MainUI>().shooter.playStatus == PlayStatus.GAME_PLAYING && (!timeModeStart)
-				&& GameGlobal.instance().mode == GameMode.NormalMode) {
+				&& GameGlobal.instance().mode == GameMode.TimeMode) {
 			timeModeStart = true;
 			timeModeTimer = Timer.createTimer("TimeMode");
 			timeModeTimer.startTiming(90, TimeModeOver, null);
 		}
-		if(!timeModeStart && GameGlobal.instance().mode == GameMode.NormalMode)
+		if(!timeModeStart && GameGlobal.instance().mode == GameMode.TimeMode)
 		{
 			GameGlobal.instance ().timeModeTime = 90;
 			return;
 		}
 
-		if(GameGlobal.instance().mode == GameMode.NormalMode)
+		if(GameGlobal.instance().mode == GameMode.TimeMode)
 		{
 			audioTimer += Time.deltaTime;
 			// Ticks play only in the last 15 s, at intervals of 2*left/90 + 0.1. At 15 s left that

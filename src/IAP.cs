@@ -11,7 +11,7 @@ public class IAP : CommonUI
 {
     public void Restore_IAP()
     {
-
+        IAB.instance.RestorePurchases();
     }
 
 

@@ -9,12 +9,13 @@ public class LeaderboardFacade : MonoBehaviour
 {
 
     /// <summary>
-    /// Only fetches the current Android activity; no toast is displayed.
+    /// Shows the text as a short Android toast on the current activity.
     /// </summary>
     public static void AndroidShowToast(string toast)
     {
         AndroidJavaClass unityActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unityActivity.GetStatic<AndroidJavaObject>("currentActivity");
+        new AndroidJavaClass("android.widget.Toast").CallStatic<AndroidJavaObject>("makeText", currentActivity, toast, 0).Call("show");
     }
 
 
@@ -88,8 +89,8 @@ public class LeaderboardFacade : MonoBehaviour
 
     public static void AchievementCommit(GameMode mode,int newscore)
     {
-        // The table holds one row of thresholds per mode, but it is not used for anything else
-        // here.
+        // One row of thresholds per mode. Each threshold the score has reached unlocks
+        // ACHIEVEMENT_ID_<mode>_<index>.
         int[,] achievement = new int[,] {
                 {10,20,30,50,70,90,150,200,250,300,350,400,450,500,550,
                     600,650,700,750},
@@ -97,6 +98,18 @@ public class LeaderboardFacade : MonoBehaviour
                     700,800,900,1000},
                 {1,3,5,10,15,20,30,40,50,60,70,80,90,100,150,200,250,300,400},
                 {1,3,5,10,15,20,30,40,50,60,70,80,90,100,150,200,300,400,500}};
+        // Like ReportScore: never sent in debug mode, and skipped when the user is not signed in.
+        if (!GameGlobal.instance().debug && Social.localUser.authenticated)
+        {
+            for (int i = 0; i < achievement.GetLength(1); i++)
+            {
+                if (newscore >= achievement[(int)mode, i])
+                {
+                    Social.ReportProgress("ACHIEVEMENT_ID_" + (int)mode + "_" + i, 100, success =>
+                        Debug.Log(success ? "report achievement success!" : "report achievement fail!"));
+                }
+            }
+        }
     }
 
 

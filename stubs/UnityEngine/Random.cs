@@ -1,0 +1,32 @@
+// Stand-in for Unity's Random (engine stand-in).
+namespace UnityEngine
+{
+    public static class Random
+    {
+        private static System.Random generator = new System.Random();
+
+        // Starts a repeatable sequence.
+        public static void InitState(int seed)
+        {
+            generator = new System.Random(seed);
+        }
+
+        // 0..1, both ends included.
+        public static float value
+        {
+            get { return (float)(generator.Next(int.MaxValue) / (double)(int.MaxValue - 1)); }
+        }
+
+        // min included, max excluded; min when the range is empty.
+        public static int Range(int min, int max)
+        {
+            return max > min ? generator.Next(min, max) : min;
+        }
+
+        // min and max both included.
+        public static float Range(float min, float max)
+        {
+            return min + (max - min) * value;
+        }
+    }
+}
