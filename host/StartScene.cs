@@ -38,7 +38,8 @@ public static class StartScene
         Make.Btn("shareBtn", bottom, share.OnShare);
         Make.Btn("interBtn", bottom, ui.showAndroidInter);
         GiftAnimationController giftAnim = null;
-        giftAnim = Make.Btn("giftAnimBtn", bottom, () => giftAnim.StartGiftAnimation()).gameObject.AddComponent<GiftAnimationController>();
+        Button giftAnimBtn = Make.Btn("giftAnimBtn", bottom, () => giftAnim.StartGiftAnimation());
+        giftAnim = giftAnimBtn.gameObject.AddComponent<GiftAnimationController>();
 
         // The remove-ads screen, shown by adsBtn.
         Transform iapButtons = Make.Ui("iapButtons", c, false).transform;

@@ -95,11 +95,11 @@ public class GameGlobal
     {
         int ownNum = 0;
         int flash = PlayerPrefs.GetInt(Constants.FLASH_NUM);
-        // Owned balls are counted by the presence of keys "ball0" to "ball49". MAX_GOAL_NUM equals
-        // BALL_NUM here.
+        // Owned balls are counted by keys "ball0" to "ball49" holding 1; the shop writes 0 for a
+        // locked ball. MAX_GOAL_NUM equals BALL_NUM here.
         for (int i = 0; i < MAX_GOAL_NUM; i++)
         {
-            if (PlayerPrefs.HasKey(GetBallKey(i)))
+            if (PlayerPrefs.GetInt(GetBallKey(i)) > 0)
             {
                 ownNum++;
             }
