@@ -26,6 +26,7 @@ public class FailArea : MonoBehaviour
                 case 3: {
                         Debug.Log("ceiling fail!");
                         ball.gameObject.SetActive(false);
+                        ball.ResetActive();
                         Shooter shooter = FindObjectOfType<Shooter>();
                         // DontRequireReceiver avoids an error if Shooter has no GenBall method.
                         shooter.SendMessage("GenBall", SendMessageOptions.DontRequireReceiver);

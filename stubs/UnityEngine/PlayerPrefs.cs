@@ -52,7 +52,7 @@ namespace UnityEngine
                 return fromEnvironment;
             }
             string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
-            return Path.Combine(home, ".local", "share", "speed-basketball", "playerprefs.json");
+            return Path.Combine(home, ".local", "share", "basketball-game", "playerprefs.json");
         }
 
         private static Store Values
