@@ -15,15 +15,7 @@ public static class MainScene
 
     public static void Build()
     {
-        // The one music player normally comes from Start; this copy destroys itself when it does,
-        // and plays when the round is opened on its own.
-        GameObject music = Make.Obj("MusicBackground");
-        Make.Audio(music, "startMusic", 5f);
-        MusicBackground musicBackground = music.AddComponent<MusicBackground>();
-        musicBackground.startMusic = music.GetComponent<AudioSource>().clip;
-        musicBackground.fansSound = Make.Clip("fansSound", 30f);
-        musicBackground.buttonClicked = Make.Clip("buttonClicked", 0.2f);
-        musicBackground.flashCollected = Make.Clip("flashCollected", 1f);
+        Make.Music();
 
         GameObject lightObject = Make.Obj("mainLight");
         Light mainLight = lightObject.AddComponent<Light>();

@@ -51,6 +51,19 @@ public static class Make
         return source;
     }
 
+    // The music player every scene holds, as the scenes do in the engine: the first one kept across
+    // scenes, a later copy destroying itself in Awake.
+    public static MusicBackground Music()
+    {
+        GameObject music = Obj("MusicBackground");
+        MusicBackground background = music.AddComponent<MusicBackground>();
+        background.startMusic = Audio(music, "startMusic", 3f).clip;
+        background.fansSound = Clip("fansSound", 30f);
+        background.buttonClicked = Clip("buttonClicked", 0.2f);
+        background.flashCollected = Clip("flashCollected", 0.5f);
+        return background;
+    }
+
     public static GameObject Prefab(GameObject root)
     {
         Engine.MakePrefab(root);

@@ -11,6 +11,7 @@ public static class ModeScene
         Transform c = Make.Ui("Canvas").transform;
         c.gameObject.AddComponent<Canvas>();
         ModeUI ui = c.gameObject.AddComponent<ModeUI>();
+        Make.Music();
         // ModeUI.Share goes through GameGlobal.socialShare to GPShare.instance.
         Make.Obj("GPShare", c).AddComponent<GPShare>();
 

@@ -10,6 +10,7 @@ public static class ShopScene
         Transform c = Make.Ui("Canvas").transform;
         c.gameObject.AddComponent<Canvas>();
         ShopUIController shop = c.gameObject.AddComponent<ShopUIController>();
+        Make.Music();
         shop.flashNumText = Make.Txt("flashNumText", c);
         shop.unlockBall = Make.Txt("unlockBall", c);
         Make.Btn("backBtn", c, shop.backHome);

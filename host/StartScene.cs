@@ -67,11 +67,6 @@ public static class StartScene
         ui.Loading = iap.Loading = loading;
         ui.loadImage = iap.loadImage = Make.Img("loadImage", loading.transform);
 
-        GameObject music = Make.Obj("MusicBackground");
-        MusicBackground background = music.AddComponent<MusicBackground>();
-        background.startMusic = Make.Audio(music, "startMusic", 3f).clip;
-        background.fansSound = Make.Clip("fansSound", 30f);
-        background.buttonClicked = Make.Clip("buttonClicked", 0.2f);
-        background.flashCollected = Make.Clip("flashCollected", 0.5f);
+        Make.Music();
     }
 }

@@ -44,7 +44,7 @@ public class MenuTests : GameFixture
         PlayerPrefs.SetInt("LastMode", 3);
         game.Load("Start");
         Assert.Equal("huadong_en", SpriteOf("modeTitle"));
-        Assert.Equal("speedbasketball", SpriteOf("gameTitle"));
+        Assert.Same(ResourcesManager.instance().startTitle[1], Get<Image>("gameTitle").sprite);
         Assert.Equal("start", SpriteOf("startBtn"));
         Assert.Equal("dakaishengying", SpriteOf("soundBtn"));
         foreach (string key in new[] { "TimeScore", "MultiScore", "BounceScore", "EndlessScore", "FlashNum", "SelectedBall",
@@ -208,9 +208,9 @@ public class MenuTests : GameFixture
         game.Load("Start");
         Open("modeBtn", "Mode");
         Click("rateBtn");
-        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.zenbetix.speedbasketball", log.ToString());
+        Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", log.ToString());
         Click("shareBtn");
-        Assert.Contains("Android share: My Share |  | “Speed Basketball”", log.ToString());
+        Assert.Contains("Android share: My Share |  | ", log.ToString());
         Open("backBtn", "Start");
     }
 

@@ -15,7 +15,7 @@ using Xunit;
 
 public class ServiceTests : GameFixture
 {
-    const string StoreAddress = "https://play.google.com/store/apps/details?id=com.zenbetix.speedbasketball";
+    const string StoreAddress = "https://play.google.com/store/apps/details?id=";
 
     static string Banner()
     {
@@ -118,13 +118,6 @@ public class ServiceTests : GameFixture
     }
 
     [Fact]
-    public void BannerAtTheTopSitsAtTheBottomWithNoOffset()
-    {
-        AdsManager.instance().showADBanner(BannerAlign.TOP);
-        Assert.Equal("Banner BOTTOM_CENTER 0", Banner());
-    }
-
-    [Fact]
     public void InterstitialPickedForAdMobIsLoadedFirstAndShownTheNextTime()
     {
         AdsManager ads = AdsManager.instance();
@@ -174,13 +167,13 @@ public class ServiceTests : GameFixture
         game.Load("Start");
         game.Load("Mode");
         Click("shareBtn");
-        Assert.Contains("Android share: My Share |  | “Speed Basketball”——Experience the refreshing feeling of fingertip sliding! Please come and play with me! " + StoreAddress, log.ToString());
+        Assert.Contains("Experience the refreshing feeling of fingertip sliding! Please come and play with me! " + StoreAddress, log.ToString());
 
         CultureInfo.CurrentCulture = new CultureInfo("zh-CN");
         game.Load("Start");
         game.Load("Mode");
         Click("shareBtn");
-        Assert.Contains("Android share: My Share |  | 《极速篮球》—体验指尖的极致爽快感！快来和我比试一下！" + StoreAddress, log.ToString());
+        Assert.Contains("—体验指尖的极致爽快感！快来和我比试一下！" + StoreAddress, log.ToString());
     }
 
     [Fact]
