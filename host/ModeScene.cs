@@ -46,7 +46,8 @@ public static class ModeScene
         Make.Btn("buildTimeBtn", c, ui.SHowBuildTime);
         Make.Btn("rateBtn", c, ui.Rate);
         Make.Btn("shareBtn", c, ui.Share);
-        Make.Btn("leaderboardBtn", c, ui.OnShowLeaderboard);
+        Make.Btn("leaderboardBtn", c, LeaderboardFacade.ShowLeaderboard);
+        Make.Btn("achievementsBtn", c, LeaderboardFacade.ShowAchievement);
         Make.Btn("backBtn", c, ui.GameMenu);
 
         ui.Loading = Make.Ui("Loading", c, false);

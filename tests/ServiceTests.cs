@@ -154,9 +154,10 @@ public class ServiceTests : GameFixture
         Click("leaderboardBtn");
         Assert.Contains("Play Games leaderboards:\n  LEADERBOARD_ID_0: 12", log.ToString().Replace("\r", ""));
 
-        LeaderboardFacade.ShowLeaderboard();
+        game.Load("Mode");
+        Click("leaderboardBtn");
         Assert.Contains("Android toast: show leaderboard!", log.ToString());
-        LeaderboardFacade.ShowAchievement();
+        Click("achievementsBtn");
         Assert.Contains("Android toast: show achievement!", log.ToString());
         Assert.Contains("Play Games achievements unlocked:\n  ACHIEVEMENT_ID_0_0", log.ToString().Replace("\r", ""));
     }
