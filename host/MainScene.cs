@@ -11,8 +11,6 @@ using UnityEngine.UI;
 /// </summary>
 public static class MainScene
 {
-    public const int BallMaterialCount = 50;
-
     public static void Build()
     {
         Make.Music();
@@ -249,8 +247,8 @@ public static class MainScene
     /// </summary>
     static GameObject[] PoolBalls()
     {
-        Material[] ballMaterials = new Material[BallMaterialCount];
-        for (int i = 0; i < BallMaterialCount; i++)
+        Material[] ballMaterials = new Material[Constants.BALL_NUM];
+        for (int i = 0; i < Constants.BALL_NUM; i++)
         {
             ballMaterials[i] = new Material();
             ballMaterials[i].name = "ball" + i;

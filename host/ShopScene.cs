@@ -28,7 +28,7 @@ public static class ShopScene
         shop.eneryLight = Make.Img("energyLight", shop.energyTab.transform);
 
         shop.gridLayoutPanel = Make.Ui("gridLayoutPanel", shop.ballTab.transform);
-        for (int i = 0; i < 50; i++)
+        for (int i = 0; i < Constants.BALL_NUM; i++)
         {
             Make.Btn("ball" + i, shop.gridLayoutPanel.transform, shop.BallBoxOnClicked).gameObject.AddComponent<ShopBall>();
         }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's script attributes (engine stand-in): RequireComponent, Tooltip, SerializeField, HideInInspector.
+// Stand-in for Unity's script attributes (engine stand-in): RequireComponent, Tooltip and SerializeField.
 using System;
 
 namespace UnityEngine
@@ -27,11 +27,6 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class HideInInspector : Attribute
     {
     }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float pitch = 1f;
-        public float volume = 1f;
         bool playing;
         float playedAt;
 

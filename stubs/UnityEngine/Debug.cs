@@ -15,19 +15,9 @@ namespace UnityEngine
             Write(string.Empty, string.Format(format, args));
         }
 
-        public static void LogWarning(object message)
-        {
-            Write("Warning: ", message);
-        }
-
         public static void LogError(object message)
         {
             Write("Error: ", message);
-        }
-
-        public static void LogErrorFormat(string format, params object[] args)
-        {
-            Write("Error: ", string.Format(format, args));
         }
 
         private static void Write(string prefix, object message)

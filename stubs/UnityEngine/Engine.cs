@@ -86,14 +86,7 @@ namespace UnityEngine
             {
                 if (call.time <= Time.time && calls.Contains(call))
                 {
-                    if (call.repeat < 0f)
-                    {
-                        calls.Remove(call);
-                    }
-                    else
-                    {
-                        call.time += call.repeat;
-                    }
+                    call.time += call.repeat;
                     if (call.owner)
                     {
                         Send(call.owner, call.method, null, false);
@@ -125,7 +118,6 @@ namespace UnityEngine
             {
                 SceneManager.pending.Clear();
                 LoadScene(ready.sceneName);
-                ready.isDone = true;
                 ready.progress = 1f;
             }
         }
@@ -445,11 +437,6 @@ namespace UnityEngine
             calls.Add(new Call { owner = owner, method = method, time = Time.time + time, repeat = repeat });
         }
 
-        internal static void CancelInvoke(MonoBehaviour owner)
-        {
-            calls.RemoveAll(call => call.owner == owner);
-        }
-
         // Calls the method of that name declared on the component's class or a base class, private ones
         // included; a numeric argument is converted to the parameter's type.
         internal static bool Send(Component c, string name, object arg, bool hasArg)
@@ -522,13 +509,11 @@ namespace UnityEngine
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
-        public static int frameCount { get; private set; }
 
         internal static void Reset()
         {
             time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
             timeScale = 1f;
-            frameCount = 0;
         }
 
         internal static void Advance(float seconds)
@@ -537,7 +522,6 @@ namespace UnityEngine
             unscaledTime += seconds;
             deltaTime = seconds * timeScale;
             time += deltaTime;
-            frameCount++;
         }
     }
 

@@ -7,7 +7,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         internal virtual float Radius
         {
@@ -36,52 +35,17 @@ namespace UnityEngine
         }
     }
 
-    public class BoxCollider : Collider
-    {
-        public Vector3 center;
-        public Vector3 size = Vector3.one;
-
-        internal override float Radius
-        {
-            get { return Mathf.Max(size.x, Mathf.Max(size.y, size.z)) / 2f; }
-        }
-
-        internal override Vector3 Center
-        {
-            get { return transform.TransformPoint(center); }
-        }
-    }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public bool useGravity = true;
-        public bool isKinematic;
-        public float mass = 1f;
-
-        public void AddForce(Vector3 force)
-        {
-            AddForce(force, ForceMode.Force);
-        }
 
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            switch (mode)
-            {
-                case ForceMode.Impulse:
-                    velocity += force / mass;
-                    break;
-                case ForceMode.VelocityChange:
-                    velocity += force;
-                    break;
-                case ForceMode.Acceleration:
-                    velocity += force * Time.fixedDeltaTime;
-                    break;
-                default:
-                    velocity += force * Time.fixedDeltaTime / mass;
-                    break;
-            }
+            // A body of mass 1: an impulse or velocity change adds at once, a force over one step.
+            bool atOnce = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange;
+            velocity += atOnce ? force : force * Time.fixedDeltaTime;
         }
 
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode)
@@ -91,7 +55,7 @@ namespace UnityEngine
 
         public void AddTorque(Vector3 torque)
         {
-            angularVelocity += torque * Time.fixedDeltaTime / mass;
+            angularVelocity += torque * Time.fixedDeltaTime;
         }
     }
 
@@ -103,16 +67,6 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get; private set; }
-
-        public Collider collider
-        {
-            get { return gameObject.GetComponent<Collider>(); }
-        }
-
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
     }
 
     public struct RaycastHit

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
@@ -13,15 +12,10 @@ namespace UnityEngine
         private sealed class Store
         {
             public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
         }
 
-        private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions
-        {
-            WriteIndented = true,
-            NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
-        };
+        private static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { WriteIndented = true };
 
         private static string filePath;
         private static Store store;
@@ -79,7 +73,6 @@ namespace UnityEngine
                 return new Store();
             }
             loaded.Ints = loaded.Ints ?? new Dictionary<string, int>();
-            loaded.Floats = loaded.Floats ?? new Dictionary<string, float>();
             loaded.Strings = loaded.Strings ?? new Dictionary<string, string>();
             return loaded;
         }
@@ -94,19 +87,13 @@ namespace UnityEngine
         private static void Remove(string key)
         {
             Values.Ints.Remove(key);
-            Values.Floats.Remove(key);
             Values.Strings.Remove(key);
         }
 
         public static int GetInt(string key)
         {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
             int value;
-            return Values.Ints.TryGetValue(key, out value) ? value : defaultValue;
+            return Values.Ints.TryGetValue(key, out value) ? value : 0;
         }
 
         public static void SetInt(string key, int value)
@@ -116,33 +103,10 @@ namespace UnityEngine
             Save();
         }
 
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            float value;
-            return Values.Floats.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            Values.Floats[key] = value;
-            Save();
-        }
-
         public static string GetString(string key)
         {
-            return GetString(key, string.Empty);
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
             string value;
-            return Values.Strings.TryGetValue(key, out value) ? value : defaultValue;
+            return Values.Strings.TryGetValue(key, out value) ? value : string.Empty;
         }
 
         public static void SetString(string key, string value)
@@ -154,19 +118,7 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            return Values.Ints.ContainsKey(key) || Values.Floats.ContainsKey(key) || Values.Strings.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            Save();
+            return Values.Ints.ContainsKey(key) || Values.Strings.ContainsKey(key);
         }
     }
 }

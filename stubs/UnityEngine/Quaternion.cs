@@ -1,10 +1,9 @@
 // Stand-in for Unity's Quaternion (engine stand-in).
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float x;
         public float y;
@@ -76,10 +75,6 @@ namespace UnityEngine
                 double az = 2.0 * Math.Atan2(rest.z, rest.w);
                 return new Vector3(Degrees360(ax), Degrees360(ay), Degrees360(az));
             }
-            set
-            {
-                this = Euler(value);
-            }
         }
 
         private static float Degrees360(double radians)
@@ -113,17 +108,5 @@ namespace UnityEngine
             return v + q.w * t + Vector3.Cross(u, t);
         }
 
-        public bool Equals(Quaternion other)
-        {
-            return x.Equals(other.x) && y.Equals(other.y) && z.Equals(other.z) && w.Equals(other.w);
-        }
-
-        public override bool Equals(object other) { return other is Quaternion && Equals((Quaternion)other); }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
-        }
     }
 }

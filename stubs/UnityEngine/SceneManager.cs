@@ -51,7 +51,6 @@ namespace UnityEngine
         }
 
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; }
     }
 }

@@ -8,7 +8,6 @@ namespace GooglePlayGames.BasicApi
     {
         void Authenticate(Action<bool> callback);
         bool IsAuthenticated();
-        string GetUserDisplayName();
         void SubmitScore(string leaderboardId, long score, Action<bool> callback);
         void ReportProgress(string achievementId, double progress, Action<bool> callback);
         void ShowLeaderboardUI();
@@ -34,11 +33,6 @@ namespace GooglePlayGames.BasicApi
         public bool IsAuthenticated()
         {
             return false;
-        }
-
-        public string GetUserDisplayName()
-        {
-            return string.Empty;
         }
 
         public void SubmitScore(string leaderboardId, long score, Action<bool> callback)

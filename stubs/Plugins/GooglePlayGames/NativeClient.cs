@@ -21,7 +21,6 @@ namespace GooglePlayGames.Native
         internal readonly PlayGamesClientConfiguration config;
         internal readonly GooglePlayGames.Android.AndroidClient androidClient;
         internal bool authenticated;
-        internal string userName = string.Empty;
         /// <summary>
         /// Each board's best reported score.
         /// </summary>
@@ -43,19 +42,13 @@ namespace GooglePlayGames.Native
         public void Authenticate(Action<bool> callback)
         {
             authenticated = true;
-            userName = Environment.UserName;
-            Debug.Log("Play Games: signed in " + userName);
+            Debug.Log("Play Games: signed in " + Environment.UserName);
             Answer(callback, true);
         }
 
         public bool IsAuthenticated()
         {
             return authenticated;
-        }
-
-        public string GetUserDisplayName()
-        {
-            return userName;
         }
 
         public void SubmitScore(string leaderboardId, long score, Action<bool> callback)

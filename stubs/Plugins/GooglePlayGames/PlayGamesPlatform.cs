@@ -98,10 +98,5 @@ namespace GooglePlayGames
         {
             get { return client.IsAuthenticated(); }
         }
-
-        public string userName
-        {
-            get { return client.GetUserDisplayName(); }
-        }
     }
 }

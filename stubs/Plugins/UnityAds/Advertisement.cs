@@ -17,8 +17,6 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        internal static string gameId;
-        internal static bool testMode;
         internal static int showCount;
 
         public static bool isSupported
@@ -38,15 +36,11 @@ namespace UnityEngine.Advertisements
         internal static void Reset()
         {
             isInitialized = false;
-            gameId = null;
-            testMode = false;
             showCount = 0;
         }
 
         public static void Initialize(string gameId, bool testMode)
         {
-            Advertisement.gameId = gameId;
-            Advertisement.testMode = testMode;
             isInitialized = true;
             Debug.Log("Unity Ads initialized: " + gameId);
         }
