@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Reflection;
 using System.Text;
 using UnityEngine;
@@ -231,7 +232,12 @@ public class Driver
         {
             if (text.gameObject.activeInHierarchy && text.enabled)
             {
-                screen.Append("text ").Append(text.gameObject.name).Append(": ").Append(text.text).Append('\n');
+                screen.Append("text ").Append(text.gameObject.name).Append(": ").Append(text.text);
+                if (text.color.a < 1)
+                {
+                    screen.Append(" (alpha ").Append(text.color.a.ToString("0.00", CultureInfo.InvariantCulture)).Append(')');
+                }
+                screen.Append('\n');
             }
         }
         foreach (Image image in (Image[])UnityEngine.Object.FindObjectsOfType(typeof(Image)))
@@ -240,6 +246,18 @@ public class Driver
             {
                 screen.Append("image ").Append(image.gameObject.name).Append(": ").Append(image.sprite.name).Append('\n');
             }
+        }
+        foreach (AudioSource source in (AudioSource[])UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
+        {
+            if (source.isPlaying && source.clip != null)
+            {
+                screen.Append("playing: ").Append(source.clip.name).Append('\n');
+            }
+        }
+        GameObject hoop = Find("hoop");
+        if (hoop != null)
+        {
+            screen.Append("hoop x: ").Append(hoop.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
         }
         screen.Append("flash: ").Append(PlayerPrefs.GetInt("FlashNum"));
         return screen.ToString();

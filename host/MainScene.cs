@@ -88,7 +88,6 @@ public static class MainScene
         Image flashBox = Make.Img("flashBox", topBar.transform);
         flashBox.transform.position = new Vector3(500, 900, 0);
         mainUI.flashNumText = Make.Txt("flashNumText", topBar.transform, "0");
-        mainUI.soundBtn = Make.Btn("soundBtn", topBar.transform, mainUI.soundChange);
 
         // The playing panel: score, mode counters, pause, buff icons, energy bar.
         GameObject playingPanel = Make.Ui("playingPanel", ui);
@@ -171,6 +170,7 @@ public static class MainScene
         Make.Btn("resumeBtn", pausePanel.transform, mainUI.GameResume);
         Make.Btn("restartBtn", pausePanel.transform, mainUI.GameRestart);
         Make.Btn("menuBtn", pausePanel.transform, mainUI.GameMenu);
+        mainUI.soundBtn = Make.Btn("soundBtn", pausePanel.transform, mainUI.soundChange);
         mainUI.adinfo2 = Make.Txt("adinfo2", pausePanel.transform);
 
         // Results panel.
@@ -276,13 +276,15 @@ public static class MainScene
     }
 
     /// <summary>
-    /// The hoop at (0, 3, 10), well above the line the shooter's camera looks along: the goal
-    /// area with its sway and rim colliders, and the ring, board and net that only make sounds.
+    /// The hoop at (0, 3, 10), well above the line the shooter's camera looks along, turned to face
+    /// the shooter: the goal area with its sway and rim colliders, and the ring, board and net that
+    /// only make sounds.
     /// </summary>
     static GoalArea Hoop(Transform parent, Shooter shooter)
     {
         GameObject hoop = Make.Obj("hoop", parent);
         hoop.transform.position = new Vector3(0, 3, 10);
+        hoop.transform.rotation = Quaternion.Euler(0, 180, 0);
         GoalArea goalArea = hoop.AddComponent<GoalArea>();
         hoop.AddComponent<FrameMove>();
         hoop.AddComponent<HoopColliders>();
@@ -290,7 +292,7 @@ public static class MainScene
         GameObject ring = Make.Obj("ring", hoop.transform);
         ring.transform.localPosition = new Vector3(0, 0.2f, 0);
         GameObject board = Make.Obj("board", hoop.transform);
-        board.transform.localPosition = new Vector3(0, 1, 0.6f);
+        board.transform.localPosition = new Vector3(0, 1, -0.6f);
         GameObject net = Make.Obj("net", hoop.transform);
         net.transform.localPosition = new Vector3(0, -0.3f, 0);
         shooter.net = net.AddComponent<Cloth>();

@@ -13,8 +13,12 @@ public class PoptipAlfa : MonoBehaviour
 
     void OnEnable(){
         // Restarts on every enable. It fades alpha from 1 to 0 over 1 second and passes each value
-        // to ChangeAlfa by name.
-        iTween.ValueTo(this.gameObject, iTween.Hash("from", 1.0f, "to", 0.0f, "time", 1.0f, "onupdate", "ChangeAlfa", "onupdatetarget", this.gameObject,"easetype",iTween.EaseType.easeInSine));
+        // to ChangeAlfa by name, then switches the panel off so that the next pop-up fades again.
+        iTween.ValueTo(this.gameObject, iTween.Hash("from", 1.0f, "to", 0.0f, "time", 1.0f, "onupdate", "ChangeAlfa", "onupdatetarget", this.gameObject,"easetype",iTween.EaseType.easeInSine,"oncomplete","FadeComplete","oncompletetarget",this.gameObject));
+    }
+
+    void FadeComplete(){
+        gameObject.SetActive(false);
     }
 
     void OnDisable(){

@@ -106,6 +106,20 @@ public class MenuTests : GameFixture
         Assert.Equal(1, Pref("SoundState"));
         Assert.Equal("dakaishengying", SpriteOf("soundBtn"));
         Assert.True(music.isPlaying);
+
+        // In a round the button sits on the pause panel, where the round's own music is paused.
+        PlayRound(GameMode.SurviveMode);
+        Assert.Null(game.Find("soundBtn"));
+        AudioSource doing = game.Find("MainUI").GetComponent<AudioSource>();
+        Click("pauseBtn");
+        Click("soundBtn");
+        Click("resumeBtn");
+        Assert.False(doing.isPlaying);
+        Assert.False(Get<AudioSource>("MusicBackground").isPlaying);
+        Click("pauseBtn");
+        Click("soundBtn");
+        Click("resumeBtn");
+        Assert.True(doing.isPlaying);
     }
 
     [Fact]

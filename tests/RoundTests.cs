@@ -270,6 +270,23 @@ public class RoundTests : GameFixture
         Assert.Equal(x, hoop.position.x);
         Shoot(game.Goal);
         Assert.NotEqual(x, hoop.position.x);
+
+        // For two minutes it sways within ±1.2 and turns back at least once.
+        float last = hoop.position.x, step = 0;
+        int turns = 0;
+        for (int i = 0; i < 120; i++)
+        {
+            game.Wait(1f);
+            float now = hoop.position.x;
+            Assert.InRange(now, -1.21f, 1.21f);
+            if ((now - last) * step < 0)
+            {
+                turns++;
+            }
+            step = now - last;
+            last = now;
+        }
+        Assert.True(turns > 0);
     }
 
     [Fact]

@@ -186,7 +186,7 @@ public class ServiceTests : GameFixture
     }
 
     [Fact]
-    public void PopUpTextFadesOutOverASecond()
+    public void PopUpTextFadesOutOverASecondAndTheNextShowsAgain()
     {
         game.Load("Start");
         Click("adsBtn");
@@ -197,7 +197,13 @@ public class ServiceTests : GameFixture
         game.Wait(0.5f);
         Assert.InRange(popUp.color.a, 0.1f, 0.9f);
         game.Wait(0.6f);
-        Assert.True(popUp.color.a < 0.01f);
+        Assert.Null(game.Find("popUpPanel"));
+
+        // A second pop-up shows and fades again.
+        Click("iapBuyBtn");
+        Assert.True(popUp.color.a > 0.9f);
+        game.Wait(0.5f);
+        Assert.InRange(popUp.color.a, 0.1f, 0.9f);
     }
 
     [Fact]
