@@ -247,6 +247,13 @@ public class Driver
                 screen.Append("image ").Append(image.gameObject.name).Append(": ").Append(image.sprite.name).Append('\n');
             }
         }
+        foreach (SpriteRenderer renderer in (SpriteRenderer[])UnityEngine.Object.FindObjectsOfType(typeof(SpriteRenderer)))
+        {
+            if (renderer.gameObject.activeInHierarchy && renderer.sprite != null)
+            {
+                screen.Append("sprite ").Append(renderer.gameObject.name).Append(": ").Append(renderer.sprite.name).Append('\n');
+            }
+        }
         foreach (AudioSource source in (AudioSource[])UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)))
         {
             if (source.isPlaying && source.clip != null)
@@ -258,6 +265,10 @@ public class Driver
         if (hoop != null)
         {
             screen.Append("hoop x: ").Append(hoop.transform.position.x.ToString("0.00", CultureInfo.InvariantCulture)).Append('\n');
+        }
+        if (LiveBall != null)
+        {
+            screen.Append("ball y: ").Append(LiveBall.transform.position.y.ToString("0.000", CultureInfo.InvariantCulture)).Append('\n');
         }
         screen.Append("flash: ").Append(PlayerPrefs.GetInt("FlashNum"));
         return screen.ToString();

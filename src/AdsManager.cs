@@ -145,7 +145,7 @@ public class AdsManager {
 		{
 			// startBannerTime must run first to set the reference time. bannerActive then latches,
 			// so the banner is requested only once.
-			if(DateTime.Now.Subtract(bannerStartTime).Seconds > WAIT_BANNER_TIME)
+			if(DateTime.Now.Subtract(bannerStartTime).TotalSeconds > WAIT_BANNER_TIME)
 			{
 				bannerActive = true;
 				showADBanner(by);
@@ -208,14 +208,14 @@ public class AdsManager {
 			dist[i] = val_add;
 		}
 
-		// The roll falls in [0, val_add). Because the test is <=, slot 0 covers 0..35 with the
-		// table above (36 values), and each later slot starts one past the previous threshold.
+		// The roll falls in [0, val_add). With the table above, slot 0 covers 0..34 (35 values),
+		// each later slot starts at the previous threshold, and a zero weight is never picked.
 		val_rand = UnityEngine.Random.Range(0, val_add);
 		Debug.LogFormat("banner rand ad = {0} val_add = {1}", val_rand, val_add);
 
 		for(int i = 0; i < count; i++)
 		{
-			if(val_rand <= dist[i]) {
+			if(val_rand < dist[i]) {
 				Debug.LogFormat("banner gen ad type = {0}", (AdType)i);
 				return (AdType)i;
 			}
@@ -290,7 +290,7 @@ public class AdsManager {
 
 		for(int i = 0; i < ready_count; i++)
 		{
-			if(val_rand <= dist[i] && ads_ready[i] < count) {
+			if(val_rand < dist[i] && ads_ready[i] < count) {
 				Debug.LogFormat("inter gen ad type = {0}", (AdType)ads_ready[i]);
 				return (AdType)ads_ready[i];
 			}

@@ -50,4 +50,8 @@ public class CrazyBurnEffect : MonoBehaviour
             rtCamera.gameObject.SetActive(false);
         }
     }
+    void OnDestroy()
+    {
+        Destroy(renderTexture);
+    }
 }

@@ -52,4 +52,8 @@ public class CrazyEffect : MonoBehaviour
             rtCamera.gameObject.SetActive(false);
         }
     }
+    void OnDestroy()
+    {
+        Destroy(renderTexture);
+    }
 }

@@ -84,8 +84,7 @@ public class FrameMove : PauseBehaviour
                 }
         }
 
-        // Positive _speed turns once x passes target. Negative _speed turns only past -1.2, not at
-        // its own target.
+        // Each direction turns once x passes target.
         if (_speed > 0)
         {
             if (transform.position.x > target)
@@ -96,7 +95,7 @@ public class FrameMove : PauseBehaviour
 
         if (_speed < 0)
         {
-            if (transform.position.x < -1.2f)
+            if (transform.position.x < target)
             {
                 genTarget();
             }

@@ -229,10 +229,9 @@ public class MainUI : CommonUI
 	void BannerActiveCheck (BannerAlign by)
 	{
 		if (!bannerActive && PlayerPrefs.GetInt ("Tutorial") > 0) {
-			// TimeSpan.Seconds is only the seconds part (0 to 59), not the total. An elapsed time
-			// of 1 minute 3 seconds reads as 3, so the banner can appear later than 6.5 seconds.
-			// bannerStartTime is set only by TutorialComplete.
-			if (DateTime.Now.Subtract (bannerStartTime).Seconds > 6.5f) {
+			// bannerStartTime is set only by TutorialComplete, when play begins. While the buff
+			// choice is up it is still unset, and no banner shows.
+			if (bannerStartTime != default (DateTime) && DateTime.Now.Subtract (bannerStartTime).TotalSeconds > 6.5f) {
 				bannerActive = true;
 				AdsManager.instance ().showADBanner (by);
 			}

@@ -241,9 +241,10 @@ public class Shooter : PauseBehaviour
 				objBall.SetActive(false);
 			}
 			ballRigidbody.transform.Rotate(RandomRotationStrenght, RandomRotationStrenght, RandomRotationStrenght);
-			// The local offsetY shadows the field and is never applied, so only the rotation takes
-			// effect.
+			// The ball bobs up and down around originalY by up to floatStrength.
 			float offsetY = originalY + ((float)System.Math.Sin(Time.time) * floatStrength);
+			Vector3 floatPosition = ballRigidbody.transform.position;
+			ballRigidbody.transform.position = new Vector3(floatPosition.x, offsetY, floatPosition.z);
 			return;
 
 		}

@@ -7,7 +7,7 @@ using UnityEngine;
 public class TutorialSpritesAnimation : MonoBehaviour
 {
     SpriteRenderer spriteRender;
-    int mCurFrame = 0;
+    int mCurFrame = -1;
     float mDelta = 0;
 
     public int FrameCount
@@ -103,9 +103,9 @@ public class TutorialSpritesAnimation : MonoBehaviour
                 else
                 {
                     // The method returns before SetSprite, so the last frame stays on screen
-                    // during the 1.3 s wait.
+                    // during the 1.3 s wait. The next pass steps on to frame 0.
                     IsPlaying = false;
-                    mCurFrame = 0;
+                    mCurFrame = -1;
                     TimerPlay();
                     return;
                 }

@@ -121,10 +121,13 @@ public class RoundTests : GameFixture
         game.Wait(1f);
         GameObject ball = game.LiveBall;
         Assert.NotNull(ball);
-        Assert.Equal(Get<Transform>("shotPoint").position.y, ball.transform.position.y, 3);
+        float height = Get<Transform>("shotPoint").position.y;
+        Assert.InRange(ball.transform.position.y, height - 0.075f, height + 0.075f);
+        Vector3 place = ball.transform.position;
         Quaternion turn = ball.transform.rotation;
         game.Frames(1);
         Assert.NotEqual(turn, ball.transform.rotation);
+        Assert.NotEqual(place.y, ball.transform.position.y);
         Assert.False(ball.GetComponent<Rigidbody>().useGravity);
     }
 

@@ -37,7 +37,7 @@ public class ServiceTests : GameFixture
         game.Load("Start");
         game.Wait(0.5f);
         Assert.Null(Banner());
-        BannerWaitPassed(5);
+        BannerWaitPassed(4);
         game.Frames(1);
         Assert.Null(Banner());
         BannerWaitPassed(6);
@@ -282,7 +282,7 @@ public class ServiceTests : GameFixture
         SpriteRenderer renderer = Get<SpriteRenderer>("tutorialAnimation");
         Sprite[] frames = ResourcesManager.instance().tutorialSprites;
         List<Sprite> shown = new List<Sprite>();
-        for (int i = 0; i < 180; i++)
+        for (int i = 0; i < 240; i++)
         {
             game.Frames(1);
             if (renderer.sprite != null && (shown.Count == 0 || shown[shown.Count - 1] != renderer.sprite))
@@ -290,6 +290,6 @@ public class ServiceTests : GameFixture
                 shown.Add(renderer.sprite);
             }
         }
-        Assert.Equal(frames.Skip(1).Append(frames[1]), shown.Take(frames.Length));
+        Assert.Equal(frames.Append(frames[0]), shown.Take(frames.Length + 1));
     }
 }

@@ -314,6 +314,15 @@ namespace UnityEngine
             }
         }
 
+        // A component that woke gets OnDestroy as it goes.
+        static void End(Component c)
+        {
+            if (c.awoken)
+            {
+                Send(c, "OnDestroy", null, false);
+            }
+        }
+
         internal static void ActiveChanged(GameObject go, bool was)
         {
             if (hold > 0 || go.asset)
@@ -371,6 +380,7 @@ namespace UnityEngine
                     return;
                 }
                 Sleep(c);
+                End(c);
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
@@ -382,6 +392,13 @@ namespace UnityEngine
                     foreach (Component comp in g.components.ToArray())
                     {
                         Sleep(comp);
+                    }
+                }
+                foreach (GameObject g in tree)
+                {
+                    foreach (Component comp in g.components.ToArray())
+                    {
+                        End(comp);
                     }
                 }
                 foreach (GameObject g in tree)
